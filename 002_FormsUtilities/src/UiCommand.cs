@@ -166,5 +166,6 @@ namespace FormsUtilities
       IgnoreValueCase,
       IgnoreWhiteSpaces,
       ViewXmlSyntax,
+      Save,
    }
 }

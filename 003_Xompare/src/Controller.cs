@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Utilities;
 using Xompare.Configuration;
@@ -58,6 +59,10 @@ namespace Xompare {
 
     public static void CreateFileDiffTab(Func<NameAndLabel> getOriginalFilePath, Func<NameAndLabel> getTargetFilePath) {
       AppMainForm.CreateFileDiffTab(getOriginalFilePath, getTargetFilePath);
+    }
+
+    public static void SetApplicationTitle(string comparedNames) {
+      AppMainForm.Text = string.Format(CultureInfo.InvariantCulture, "Xompare {0} - {1}", VersionNumber, comparedNames);
     }
 
     public static string GetDefaultKey(string pattern = null) {

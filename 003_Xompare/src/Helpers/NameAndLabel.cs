@@ -1,5 +1,8 @@
 namespace Xompare.Helpers {
   public class NameAndLabel {
+    public NameAndLabel(string name) : this(name, null) {
+    }
+
     public NameAndLabel(string name, string label) {
       Name = name;
       Label = label;
