@@ -42,13 +42,13 @@ namespace Xompare
                 m_comparisonControl.OriginalXmlPath = origin;
                 // Reading the path back checks that the control kept it; if it did not, the
                 // attachment fails.
-                if (!String.IsNullOrEmpty(m_comparisonControl.OriginalXmlPath.Name) && m_comparisonControl.OriginalXmlPath.Name.Equals(origin.Name))
+                if (!String.IsNullOrEmpty(m_comparisonControl.OriginalXmlPath.Name) && m_comparisonControl.OriginalXmlPath.Name.Equals(System.IO.Path.GetFullPath(origin.Name)))
                 {
                     NameAndLabel target = getTargetFilePath();
                     if (!String.IsNullOrEmpty(target.Name))
                     {
                         m_comparisonControl.TargetXmlPath = target;
-                        if (!String.IsNullOrEmpty(m_comparisonControl.TargetXmlPath.Name) && m_comparisonControl.TargetXmlPath.Name.Equals(target.Name))
+                        if (!String.IsNullOrEmpty(m_comparisonControl.TargetXmlPath.Name) && m_comparisonControl.TargetXmlPath.Name.Equals(System.IO.Path.GetFullPath(target.Name)))
                         {
                             Controls.Add(m_comparisonControl);
                             result = true;
@@ -79,9 +79,36 @@ namespace Xompare
         {
             if (isLastRemoved)
             {
-                UiCommand.GetUiCommand(UiCommandNames.Save).Visible = false;
+                UiCommand.GetUiCommand(FormsUtilities.UiCommandNames.Save).Visible = false;
             }
             m_comparisonControl.OnRemoval();
+        }
+
+        /// <summary>
+        /// Writes the last comparison's records, each as its ToString() writes it: those only in
+        /// the original, those only in the target, and each differing pair (original first).
+        /// </summary>
+        public void SaveDifferences(String filePath)
+        {
+            var comparison = m_comparisonControl.Comparison;
+            using (var writer = new System.IO.StreamWriter(filePath))
+            {
+                writer.WriteLine("Only in the original:");
+                foreach (var records in comparison.OnlyOriginal.Values)
+                    writer.Write(records);
+                writer.WriteLine();
+                writer.WriteLine("Only in the target:");
+                foreach (var records in comparison.OnlyTarget.Values)
+                    writer.Write(records);
+                writer.WriteLine();
+                writer.WriteLine("Different:");
+                foreach (var pair in comparison.Differences.Values)
+                {
+                    writer.Write(pair.Item1);
+                    writer.Write(pair.Item2);
+                    writer.WriteLine();
+                }
+            }
         }
 
         public void OnViewXmlSyntax(Boolean newValue)

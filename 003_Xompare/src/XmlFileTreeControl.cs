@@ -70,7 +70,7 @@ namespace Xompare
         }
 
         public XDocument FileXmlDocument { get { return m_xmlDoc; } private set { m_xmlDoc = value; } }
-        public ParsedXmlTree PreParseInformation { get { return m_records; } private set { m_records = value; } }
+        public ParsedXmlTree PreParseInformation { get { return m_records; } internal set { m_records = value; } }
         public FileComparisonRole FileViewerRole { get; set; }
         public IReadOnlyDictionary<string, ComparableSet<KeyedXmlRecord>> XmlOnlyHere { get; set; }
         public IReadOnlyDictionary<string, ComparableSet<KeyedXmlRecord>> XmlOnlyThere { get; set; }
