@@ -42,6 +42,7 @@ namespace Xompare
             this.expandHereToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.showPathToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.findToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.panel1.SuspendLayout();
             this.treeNodeContextMenu.SuspendLayout();
             this.SuspendLayout();
@@ -121,9 +122,10 @@ namespace Xompare
             this.toolStripSeparator1,
             this.expandHereToolStripMenuItem,
             this.toolStripSeparator2,
-            this.showPathToolStripMenuItem});
+            this.showPathToolStripMenuItem,
+            this.findToolStripMenuItem});
             this.treeNodeContextMenu.Name = "treeNodeContextMenu";
-            this.treeNodeContextMenu.Size = new System.Drawing.Size(141, 104);
+            this.treeNodeContextMenu.Size = new System.Drawing.Size(141, 126);
             // 
             // expandAllToolStripMenuItem
             // 
@@ -163,6 +165,13 @@ namespace Xompare
             this.showPathToolStripMenuItem.Text = "Show Path";
             this.showPathToolStripMenuItem.Click += new System.EventHandler(this.showPathToolStripMenuItem_Click);
             // 
+            // findToolStripMenuItem
+            // 
+            this.findToolStripMenuItem.Name = "findToolStripMenuItem";
+            this.findToolStripMenuItem.Size = new System.Drawing.Size(140, 22);
+            this.findToolStripMenuItem.Text = "Find...";
+            this.findToolStripMenuItem.Click += new System.EventHandler(this.findToolStripMenuItem_Click);
+            // 
             // XmlFileTreeControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -189,6 +198,7 @@ namespace Xompare
         private System.Windows.Forms.ToolStripMenuItem expandHereToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripMenuItem showPathToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem findToolStripMenuItem;
         private System.Windows.Forms.Button buttonPrevDiff;
         private System.Windows.Forms.Button buttonNextDiff;
         private LabeledTextBox labeledTextFilePath;
