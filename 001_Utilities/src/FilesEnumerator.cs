@@ -55,6 +55,12 @@ namespace Utilities
         public void PrepareFileList()
         {
             m_paths.Clear();
+            // A file entry gives its own path, a directory entry the files that its patterns
+            // match; a file that several entries or patterns match is listed once.
+            m_paths.AddRange(m_pathEntries.SelectMany(entry => !entry.Value.IsDirectory ? new[] { entry.Key } :
+                entry.Value.FilePattern.Split(PathEntryAttributes.FilePatternsSeparator).SelectMany(pattern =>
+                    Directory.GetFiles(entry.Key, pattern, entry.Value.IsRecursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly)))
+                .Distinct());
         }
         #endregion
 
