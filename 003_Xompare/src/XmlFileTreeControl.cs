@@ -55,6 +55,7 @@ namespace Xompare
                     // When the path is rejected, the text box goes back to the last accepted path
                     // and nothing else changes.
                     labeledTextFilePath.InternalText = m_filePath.Name;
+                    labeledTextFilePath.Refresh();
                     return;
                 }
 
