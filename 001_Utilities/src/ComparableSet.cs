@@ -22,13 +22,13 @@ namespace Utilities
         /// <returns>True if the two collections are equal.</returns>
         public bool Equals(ComparableSet<T> other)
         {
-            // Cheap count check first; together with the two Except passes this also makes lists
-            // with the same items but different repeats unequal, e.g. [a,a,b] versus [a,b,b].
+            // Cheap count check first; each item then takes an equal one out of the other list, so
+            // lists with the same items but different repeats are unequal, e.g. [a,a,b] versus [a,b,b].
             if (Count != other.Count)
                 return false;
-            // Except works on distinct items, so order does not matter for equality.
-            return !this.Except(other).Any() &&
-                   !other.Except(this).Any();
+            // Order does not matter for equality.
+            var remaining = new List<T>(other);
+            return this.All(item => remaining.Remove(item));
         }
 
         public override bool Equals(object obj)
@@ -40,7 +40,7 @@ namespace Utilities
                 return this.Equals(set2);
             // Reached only for non-ComparableSet objects, where this falls back to reference
             // equality.
-            return object.Equals(this, obj);
+            return object.ReferenceEquals(this, obj);
         }
 
         public override int GetHashCode()

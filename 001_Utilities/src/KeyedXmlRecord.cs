@@ -7,8 +7,8 @@ using System.Xml.Linq;
 namespace Utilities
 {
 	/// <summary>
-	/// A record's identity is its KeyValue alone: Equals compares only KeyValue, while GetHashCode
-	/// hashes content, so equal records can hash differently.
+	/// Records are equal when their KeyValue and their content hash (GetHashCode) are both equal,
+	/// so a record whose other attributes changed differs from the one with the same key.
 	/// </summary>
 	public sealed class KeyedXmlRecord : System.IEquatable<KeyedXmlRecord>
 	{
@@ -221,7 +221,7 @@ namespace Utilities
 		/// <returns>true if the specified object is equal to the current object; otherwise, false.</returns>
 		public bool Equals(KeyedXmlRecord other)
 		{
-			return other != null && this.KeyValue == other.KeyValue;
+			return other != null && this.KeyValue == other.KeyValue && this.GetHashCode() == other.GetHashCode();
 		}
 	}
 }

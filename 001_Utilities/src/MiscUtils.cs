@@ -37,11 +37,7 @@ namespace Utilities
             {
                 // Only text before the first child element is kept; text between or after children
                 // is dropped.
-                var childValue = element.Elements().First().Value;
-                // The first child's text is assumed to appear in the whole value; if it is empty,
-                // index is 0 and the result is empty.
-                var index = result.IndexOf(childValue, StringComparison.Ordinal);
-                result = result.Substring(0, index);
+                result = string.Concat(element.Elements().First().NodesBeforeSelf().OfType<XText>().Select(text => text.Value));
             }
             return result;
         }

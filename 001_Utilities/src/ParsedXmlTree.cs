@@ -148,10 +148,10 @@ namespace Utilities
 			{
 				KeyedXmlRecord originRecord = originMatchingKey.First().Value.First();
 				KeyedXmlRecord targetRecord = targetMatchingKey.First().Value.First();
-				// ToDictionary throws if two attributes become the same name after case or
-				// white-space adjustment.
+				// Two attributes that become the same name after case or white-space adjustment
+				// count once, with the first one's value.
 				additionComparer = new CollectionComparer<XName, string>(
-						originRecord.Element.Attributes().ToDictionary(
+						originRecord.Element.Attributes().ToLookup(
 							recordAttribute => MiscUtils.AdjustCaption(
 								recordAttribute.Name, 
 								this.IgnoreNameCase,
@@ -159,8 +159,8 @@ namespace Utilities
 							recordAttribute => MiscUtils.AdjustCaption(
 								recordAttribute.Value, 
 								this.IgnoreValueCase,
-								this.IgnoreWhiteSpaces)),
-						targetRecord.Element.Attributes().ToDictionary(
+								this.IgnoreWhiteSpaces)).ToDictionary(group => group.Key, group => group.First()),
+						targetRecord.Element.Attributes().ToLookup(
 							recordAttribute => MiscUtils.AdjustCaption(
 								recordAttribute.Name, 
 								this.IgnoreNameCase,
@@ -168,7 +168,7 @@ namespace Utilities
 							recordAttribute => MiscUtils.AdjustCaption(
 								recordAttribute.Value, 
 								this.IgnoreValueCase,
-								this.IgnoreWhiteSpaces)));
+								this.IgnoreWhiteSpaces)).ToDictionary(group => group.Key, group => group.First()));
 			}
 			return subresult;
 		}
@@ -191,7 +191,7 @@ namespace Utilities
 				KeyedXmlRecord originRecord = xmlDifferences[parentXmlPath].Item1.First();
 				KeyedXmlRecord targetRecord = xmlDifferences[parentXmlPath].Item2.First();
 				diffComparer = new CollectionComparer<XName, string>(
-						originRecord.Element.Attributes().ToDictionary(
+						originRecord.Element.Attributes().ToLookup(
 							recordAttribute => MiscUtils.AdjustCaption(
 								recordAttribute.Name, 
 								this.IgnoreNameCase,
@@ -199,8 +199,8 @@ namespace Utilities
 							recordAttribute => MiscUtils.AdjustCaption(
 								recordAttribute.Value, 
 								this.IgnoreValueCase,
-								this.IgnoreWhiteSpaces)),
-						targetRecord.Element.Attributes().ToDictionary(
+								this.IgnoreWhiteSpaces)).ToDictionary(group => group.Key, group => group.First()),
+						targetRecord.Element.Attributes().ToLookup(
 							recordAttribute => MiscUtils.AdjustCaption(
 								recordAttribute.Name, 
 								this.IgnoreNameCase,
@@ -208,7 +208,7 @@ namespace Utilities
 							recordAttribute => MiscUtils.AdjustCaption(
 								recordAttribute.Value, 
 								this.IgnoreValueCase,
-								this.IgnoreWhiteSpaces)));
+								this.IgnoreWhiteSpaces)).ToDictionary(group => group.Key, group => group.First()));
 			}
 			return subresult;
 		}

@@ -32,6 +32,11 @@ namespace Xompare.Tests
 
             var unkeyed = Parse("<root><item name='b'/><item name='b'/><item name='c'/></root>", defaultKeyName: null);
             Assert.Equal(new[] { 2, 1 }, unkeyed.TreeRecords.Values.Select(records => records.Count).OrderByDescending(count => count));
+
+            // Records with the same key are equal only with the same content, as their hashes are.
+            KeyedXmlRecord record = Parse("<root><item id='1' name='a'/></root>").TreeRecords["/root/item(1)"].Single();
+            Assert.False(record.Equals(Parse("<root><item id='1' name='b'/></root>").TreeRecords["/root/item(1)"].Single()));
+            Assert.True(record.Equals(Parse("<root><item name='a' id='1'/></root>").TreeRecords["/root/item(1)"].Single()));
         }
 
         [Fact]
@@ -98,7 +103,9 @@ namespace Xompare.Tests
         {
             Assert.Equal(new ComparableSet<string> { "a", "b" }, new ComparableSet<string> { "b", "a" });
             Assert.NotEqual(new ComparableSet<string> { "a", "a", "b" }, new ComparableSet<string> { "a", "b" });
+            Assert.NotEqual(new ComparableSet<string> { "a", "a", "b" }, new ComparableSet<string> { "a", "b", "b" });
             Assert.NotEqual(new ComparableSet<string> { "a", "c" }, new ComparableSet<string> { "a", "b" });
+            Assert.False(new ComparableSet<string> { "a" }.Equals((object)"a"));
         }
 
         [Fact]
@@ -145,7 +152,19 @@ namespace Xompare.Tests
             Thread.Sleep(1000);
             FileChangeTrackingManager.NotifySubscribers();
             Assert.Equal(0, calls);
+
+            // A change recorded before its folder's last handler goes is dropped; the others arrive.
+            string elsewhere = Path.Combine(Directory.CreateDirectory(Path.Combine(Ui.Folder, "elsewhere")).FullName, "elsewhere.txt");
+            File.WriteAllText(elsewhere, "1");
+            Guid elsewhereHandler = FileChangeTrackingManager.RegisterFileHandler(elsewhere, (type, path, newPath) => calls++);
+            File.WriteAllText(other, "2");
+            File.WriteAllText(elsewhere, "2");
+            Thread.Sleep(1000);
             FileChangeTrackingManager.UnsubscribeChangeHandler(other, otherHandler);
+            FileChangeTrackingManager.NotifySubscribers();
+            Assert.NotEqual(0, calls);
+            FileChangeTrackingManager.UnsubscribeChangeHandler(elsewhere, elsewhereHandler);
+            Assert.False(new FileChangeNotification(other, FileChangeType.FileChanged).Equals((object)other));
         }
 
         [Fact]
@@ -173,6 +192,8 @@ namespace Xompare.Tests
             Assert.Equal("{ns}name", MiscUtils.AdjustCaption(XName.Get("NaMe", "N S"), true, true).ToString());
 
             Assert.Equal("own", MiscUtils.GetElementSingleValue(XElement.Parse("<a>own<b>child</b>tail</a>")));
+            Assert.Equal("abc", MiscUtils.GetElementSingleValue(XElement.Parse("<a>abc<b>b</b></a>")));
+            Assert.Equal("own", MiscUtils.GetElementSingleValue(XElement.Parse("<a>own<b/></a>")));
             Assert.Equal("leaf", MiscUtils.GetElementSingleValue(XElement.Parse("<a>leaf</a>")));
         }
     }

@@ -66,7 +66,7 @@ namespace Utilities.FileChangesTracking
             if (notif2 != null)
                 return this.Equals(notif2);
             // Reached only for other types, where this falls back to reference equality.
-            return object.Equals(this, obj);
+            return object.ReferenceEquals(this, obj);
         }
 
         public override int GetHashCode()

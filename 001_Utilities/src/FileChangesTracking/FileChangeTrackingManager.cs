@@ -120,7 +120,7 @@ namespace Utilities.FileChangesTracking
         }
 
         /// <summary>
-        /// Unsubscribes all handlers from watcher, and stops it raising events.
+        /// Unsubscribes all handlers from watcher, stops it raising events and disposes it.
         /// </summary>
         /// <param name="folderPath">The folder path.</param>
         private static void UnsubscribeWatcher(string folderPath)
@@ -135,6 +135,7 @@ namespace Utilities.FileChangesTracking
             watcher.Changed -= s_fileChangedHandler;
             watcher.Deleted -= s_fileDeletedHandler;
             watcher.Renamed -= s_fileRenamedHandler;
+            watcher.Dispose();
         }
 
         /// <summary>
@@ -200,9 +201,11 @@ namespace Utilities.FileChangesTracking
             {
                 var folderPath = Path.GetDirectoryName(change.FilePath);
                 var fileName = Path.GetFileName(change.FilePath);
-                // Throws KeyNotFoundException if the folder watcher was removed after the event
-                // was recorded.
-                var folderInfo = s_watchers[folderPath];
+                // A change whose folder watcher was removed after the event was recorded has no
+                // subscribers left, so it is skipped.
+                FileChangeSubscription folderInfo;
+                if (!s_watchers.TryGetValue(folderPath, out folderInfo))
+                    continue;
 
                 // Name comparison is ordinal and case-sensitive.
                 foreach (var handlerInfo in folderInfo.Handlers.Values.Where(handlerInfo => handlerInfo.FileName.Equals(fileName)))
