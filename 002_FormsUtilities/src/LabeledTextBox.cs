@@ -54,7 +54,7 @@ namespace FormsUtilities
 
       public override void Refresh()
       {
-         if (Focused && !string.IsNullOrEmpty(Label))
+         if (!ContainsFocus && !string.IsNullOrEmpty(Label))
          {
             Text = Label;
          }

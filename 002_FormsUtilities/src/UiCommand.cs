@@ -124,8 +124,8 @@ namespace FormsUtilities
       }
 
       /// <summary>
-      /// Call this after all items are registered: only the items present now get CheckOnClick and
-      /// the toggle handler, and a second call attaches the handler again.
+      /// Call this after all items are registered: only the items present now get CheckOnClick and,
+      /// when it is enabled, the toggle handler; a second call attaches the handler again.
       /// </summary>
       public static void SetUiCommandCheckable(UiCommandNames commandName, bool enableCheckOnClick = true)
       {
@@ -143,12 +143,14 @@ namespace FormsUtilities
                   menuItem.CheckOnClick = enableCheckOnClick;
                   // Flipping the command's Checked pushes the new state to every item, including
                   // sub-command items, so grouped items stay in step.
-                  menuItem.Click += (sender, e) => uiCommand.Checked = !uiCommand.Checked;
+                  if (enableCheckOnClick)
+                     menuItem.Click += (sender, e) => uiCommand.Checked = !uiCommand.Checked;
                },
                buttonItem =>
                {
                   buttonItem.CheckOnClick = enableCheckOnClick;
-                  buttonItem.Click += (sender, e) => uiCommand.Checked = !uiCommand.Checked;
+                  if (enableCheckOnClick)
+                     buttonItem.Click += (sender, e) => uiCommand.Checked = !uiCommand.Checked;
                });
          }
       }

@@ -43,10 +43,15 @@ namespace Xompare.Tests
             using (var form = new Form())
             {
                 var box = new LabeledTextBox { Label = "Old", InternalText = "/tmp/a.xml" };
+                form.Controls.Add(new TextBox());
                 form.Controls.Add(box);
                 form.Show();
                 Assert.Equal("Old", box.Text);
 
+                // Refreshed, it shows its label, or its value while it holds the focus.
+                box.Refresh();
+                Assert.Equal("Old", box.Text);
+                box.Controls[0].Focus();
                 box.Refresh();
                 Assert.Equal("/tmp/a.xml", box.Text);
                 box.ShowLabel();
