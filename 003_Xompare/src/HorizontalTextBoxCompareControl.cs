@@ -323,7 +323,7 @@ namespace Xompare
             this.targetRichTextBox.Size = new System.Drawing.Size(228, 16);
             this.targetRichTextBox.TabIndex = 1;
             this.targetRichTextBox.Text = "Hello World";
-            this.originToolTip.SetToolTip(this.targetRichTextBox, "Target Side.");
+            this.targetToolTip.SetToolTip(this.targetRichTextBox, "Target Side.");
             this.targetRichTextBox.WordWrap = false;
             this.targetRichTextBox.TextChanged += new System.EventHandler(this.targetRichTextBox_TextChanged);
             // 

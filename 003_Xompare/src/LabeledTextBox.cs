@@ -58,7 +58,7 @@ namespace Xompare {
     }
 
     public override void Refresh() {
-      if(this.Focused && !string.IsNullOrEmpty(Label)) {
+      if(!this.ContainsFocus && !string.IsNullOrEmpty(Label)) {
         Text = this.Label;
       } else {
         Text = this.InternalText;

@@ -324,25 +324,27 @@ namespace Xompare
         private void UserChooseFileInput()
         {
             // Create new and instantiate
-            OpenFileDialog fileDialog = new OpenFileDialog();
-            switch (FileViewerRole)
+            using (OpenFileDialog fileDialog = new OpenFileDialog())
             {
-                case FileComparisonRole.OriginSide:
-                    fileDialog.Title = "Choose the original XML file";
-                    break;
-                case FileComparisonRole.TargetSide:
-                    fileDialog.Title = "Choose the target XML file";
-                    break;
-                default:
-                    LogUi.LogFatal("There's no such role '{0}'", FileViewerRole);
-                    break;
+                switch (FileViewerRole)
+                {
+                    case FileComparisonRole.OriginSide:
+                        fileDialog.Title = "Choose the original XML file";
+                        break;
+                    case FileComparisonRole.TargetSide:
+                        fileDialog.Title = "Choose the target XML file";
+                        break;
+                    default:
+                        LogUi.LogFatal("There's no such role '{0}'", FileViewerRole);
+                        break;
+                }
+
+                fileDialog.ShowDialog();
+
+                // A cancelled dialog leaves FileName empty, so the current file is kept.
+                if (!String.IsNullOrEmpty(fileDialog.FileName))
+                    FilePath = new NameAndLabel(fileDialog.FileName);
             }
-
-            fileDialog.ShowDialog();
-
-            // A cancelled dialog leaves FileName empty, so the current file is kept.
-            if (!String.IsNullOrEmpty(fileDialog.FileName))
-                FilePath = new NameAndLabel(fileDialog.FileName);
         }
 
         private void PopulateTreeElement(TreeNode node, XElement xNode)
@@ -807,26 +809,28 @@ namespace Xompare
             // This throws on an empty tree, because it reads Nodes[0] before any check.
             TreeNode startNode = treeXml.SelectedNode ?? treeXml.Nodes[0];
 
-            FindForm searchDialog = new FindForm();
-            if (searchDialog.ShowDialog() != DialogResult.OK || String.IsNullOrEmpty(searchDialog.textSearch.Text))
-                return;
-
-            // Unmark old nodes
-            ClearNodeCollection(m_searchResult, node => node.IsSearchResult = false);
-
-            // The match is a case-sensitive substring test on the displayed text, which includes
-            // "=> value" for attributes and leaf elements.
-            IEnumerator<TreeNode> nodes = FindNodeByCriteria(SearchDirection.Forward, startNode, node => node.Text.Contains(searchDialog.textSearch.Text)).GetEnumerator();
-            if(nodes.MoveNext())
+            using (FindForm searchDialog = new FindForm())
             {
-                treeXml.SelectedNode = nodes.Current;
-                ((NodeInformation)nodes.Current.Tag).IsSearchResult = true;
-                m_searchResult.Add(nodes.Current);
-                ColorNode(nodes.Current);
-            }
-            else
-            {
-                LogUi.LogInfo("Reached the start of the XML tree, there are no more results.");
+                if (searchDialog.ShowDialog() != DialogResult.OK || String.IsNullOrEmpty(searchDialog.textSearch.Text))
+                    return;
+
+                // Unmark old nodes
+                ClearNodeCollection(m_searchResult, node => node.IsSearchResult = false);
+
+                // The match is a case-sensitive substring test on the displayed text, which includes
+                // "=> value" for attributes and leaf elements.
+                IEnumerator<TreeNode> nodes = FindNodeByCriteria(SearchDirection.Forward, startNode, node => node.Text.Contains(searchDialog.textSearch.Text)).GetEnumerator();
+                if(nodes.MoveNext())
+                {
+                    treeXml.SelectedNode = nodes.Current;
+                    ((NodeInformation)nodes.Current.Tag).IsSearchResult = true;
+                    m_searchResult.Add(nodes.Current);
+                    ColorNode(nodes.Current);
+                }
+                else
+                {
+                    LogUi.LogInfo("Reached the start of the XML tree, there are no more results.");
+                }
             }
         }
         #endregion

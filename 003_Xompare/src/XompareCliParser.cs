@@ -25,18 +25,18 @@ namespace Xompare {
                     () => {
                         if(originalFileName == null) {
                             System.Windows.Forms.OpenFileDialog dlg = new System.Windows.Forms.OpenFileDialog() { Title = "Choose the original XML file" };
-                            // The result is ignored; after a cancel the name passed on may be
-                            // empty.
-                            dlg.ShowDialog();
-                            originalFileName = dlg.FileName;
+                            // A cancel keeps no choice, so the name passed on is null and a
+                            // later call asks again.
+                            if(dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                                originalFileName = dlg.FileName;
                         }
                         return new Helpers.NameAndLabel(originalFileName, labelForOriginal);
                     },
                     () => {
                         if(targetFileName == null) {
                             System.Windows.Forms.OpenFileDialog dlg = new System.Windows.Forms.OpenFileDialog() { Title = "Choose the target XML file" };
-                            dlg.ShowDialog();
-                            targetFileName = dlg.FileName;
+                            if(dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                                targetFileName = dlg.FileName;
                         }
                         return new Helpers.NameAndLabel(targetFileName, labelForTarget);
                     });
