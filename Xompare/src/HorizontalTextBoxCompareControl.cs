@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Globalization;
 using FormsUtilities;
+using Xompare.Helpers;
 
 namespace Xompare
 {
@@ -18,10 +19,6 @@ namespace Xompare
         private static readonly Color s_diffBackColor = Color.LightBlue;
         private const string c_elementValue = "Element Value";
         private const string c_attributeValue = "Attribute Value";
-        /// <summary>
-        /// WM_HSCROLL, sent to both boxes so they scroll in step.
-        /// </summary>
-        private const int c_wmHScroll = 0x114;
 
         private SizeF m_letterSize;
         private XmlValueKind m_originValueKind = XmlValueKind.None;
@@ -88,12 +85,12 @@ namespace Xompare
                         break;
                     case XmlValueKind.ElementValue:
                         originPictureBox.Visible = true;
-                        originPictureBox.Image = MiscResources.GetImage(Assembly.GetExecutingAssembly(), "XElementImage.bmp");
+                        originPictureBox.Image = MiscResources.GetImage(Assembly.GetExecutingAssembly(), XompareResourceNames.CElementImageName);
                         originToolTip.ToolTipTitle = c_elementValue;
                         break;
                     case XmlValueKind.AttributeValue:
                         originPictureBox.Visible = true;
-                        originPictureBox.Image = MiscResources.GetImage(Assembly.GetExecutingAssembly(), "XAttributeImage.bmp");
+                        originPictureBox.Image = MiscResources.GetImage(Assembly.GetExecutingAssembly(), XompareResourceNames.CAttributeImageName);
                         originToolTip.ToolTipTitle = c_attributeValue;
                         break;
                     default:
@@ -116,12 +113,12 @@ namespace Xompare
                         break;
                     case XmlValueKind.ElementValue:
                         targetPictureBox.Visible = true;
-                        targetPictureBox.Image = MiscResources.GetImage(Assembly.GetExecutingAssembly(), "XElementImage.bmp");
+                        targetPictureBox.Image = MiscResources.GetImage(Assembly.GetExecutingAssembly(), XompareResourceNames.CElementImageName);
                         targetToolTip.ToolTipTitle = c_elementValue;
                         break;
                     case XmlValueKind.AttributeValue:
                         targetPictureBox.Visible = true;
-                        targetPictureBox.Image = MiscResources.GetImage(Assembly.GetExecutingAssembly(), "XAttributeImage.bmp");
+                        targetPictureBox.Image = MiscResources.GetImage(Assembly.GetExecutingAssembly(), XompareResourceNames.CAttributeImageName);
                         targetToolTip.ToolTipTitle = c_attributeValue;
                         break;
                     default:
@@ -258,11 +255,11 @@ namespace Xompare
 
         private void scrollBarAggregate_Scroll(object sender, ScrollEventArgs e)
         {
-            // The high word carries the position and the low word 4 is SB_THUMBPOSITION; position
-            // 30 gives 30 * 65536 + 4 = 1966084.
-            IntPtr wparam = new IntPtr(e.NewValue * 0x10000 + 4);
-            WinMsgUtils.SendMessage(originRichTextBox.Handle, c_wmHScroll, wparam, IntPtr.Zero);
-            WinMsgUtils.SendMessage(targetRichTextBox.Handle, c_wmHScroll, wparam, IntPtr.Zero);
+            // The high word carries the position and the low word is SB_THUMBPOSITION (4); position
+            // 30 gives 30 * 65536 + 4 = 1966084. Both boxes get the message so they scroll in step.
+            IntPtr wparam = new IntPtr(e.NewValue * 0x10000 + (int)WinMsgUtils.ScrollBarCommands.SB_THUMBPOSITION);
+            WinMsgUtils.SendMessage(originRichTextBox.Handle, WinMsgUtils.WM_HSCROLL, wparam, IntPtr.Zero);
+            WinMsgUtils.SendMessage(targetRichTextBox.Handle, WinMsgUtils.WM_HSCROLL, wparam, IntPtr.Zero);
         }
 
         /// <summary> 

@@ -87,8 +87,8 @@ namespace Xompare
 
             treeXml.PathSeparator = "/";
             treeXml.ImageList = new ImageList();
-            treeXml.ImageList.Images.Add(Image.FromStream(AssemblyInfo.GetEmbeddedObjectStream(current, "XElementImage.bmp")));
-            treeXml.ImageList.Images.Add(Image.FromStream(AssemblyInfo.GetEmbeddedObjectStream(current, "XAttributeImage.bmp")));
+            treeXml.ImageList.Images.Add(Image.FromStream(AssemblyInfo.GetEmbeddedObjectStream(current, XompareResourceNames.CElementImageName)));
+            treeXml.ImageList.Images.Add(Image.FromStream(AssemblyInfo.GetEmbeddedObjectStream(current, XompareResourceNames.CAttributeImageName)));
         }
 
         #region Methods
@@ -461,13 +461,12 @@ namespace Xompare
             {
                 // Only leaf elements with text show "name => value". Elements with children, or
                 // with empty text, show only the name.
-                string childNodeValue = String.Format("{0}{1}", childNode.Name.LocalName,
+                string childNodeText = String.Format("{0}{1}", childNode.Name.LocalName,
                     childNode.HasElements || String.IsNullOrEmpty(childNode.Value) ? String.Empty : " => " + childNode.Value);
 
-                string childNodeXmlPath = childNode.Name.ToString();
-                string xmlFullPath = ParsedXmlTree.CombinePath(new[] { xmlPath, childNodeXmlPath });
+                string xmlFullPath = ParsedXmlTree.CombinePath(new[] { xmlPath, childNode.Name.ToString() });
 
-                TreeNode childTreeNode = new TreeNode(childNodeValue, 0, 0)
+                TreeNode childTreeNode = new TreeNode(childNodeText, 0, 0)
                 {
                     Tag = new NodeInformation()
                     {
