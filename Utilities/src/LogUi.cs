@@ -12,11 +12,11 @@ namespace Utilities
 			string message = String.Format(CultureInfo.InvariantCulture, messageFormat, args);
 			// The message goes in as an argument, so braces in its text are not read as format
 			// items.
-			string buttonText = String.Format("{0}{1}{1}(Hit Ctrl+C to copy this message contents)", message, Environment.NewLine);
+			string messageBoxText = String.Format("{0}{1}{1}(Hit Ctrl+C to copy this message contents)", message, Environment.NewLine);
 			// Tracing comes before the modal dialog, so the entry is written even while the dialog
 			// blocks the caller.
 			Trace.TraceInformation(message);
-			MessageBox.Show(buttonText, "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			MessageBox.Show(messageBoxText, "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 		}
 
 		public static void LogWarning(string messageFormat, params object[] args)
