@@ -69,8 +69,8 @@ namespace Xompare
         // ... Difference for leaf nodes in the TargetFile that don't compare equal to
         // their origin element counterparts
         Difference,
-        // GroupVariance => Behälterknoten trotz ihres gleichen Namenspfades nicht äquivalent sind (z.B. weil zwei Behälter
-        // mit gleichem Knotennamen verschiedene Kindknoten haben).
+        // ... GroupVariance for container nodes that are not equivalent despite their equal name path
+        // (e.g. because two containers with the same node name have different child nodes).
         GroupVariance
     }
     /// <summary>
