@@ -148,27 +148,9 @@ namespace Utilities
 			{
 				KeyedXmlRecord originRecord = originMatchingKey.First().Value.First();
 				KeyedXmlRecord targetRecord = targetMatchingKey.First().Value.First();
-				// Two attributes that become the same name after case or white-space adjustment
-				// count once, with the first one's value.
 				additionComparer = new CollectionComparer<XName, string>(
-						originRecord.Element.Attributes().ToLookup(
-							recordAttribute => MiscUtils.AdjustCaption(
-								recordAttribute.Name, 
-								this.IgnoreNameCase,
-								this.IgnoreWhiteSpaces),
-							recordAttribute => MiscUtils.AdjustCaption(
-								recordAttribute.Value, 
-								this.IgnoreValueCase,
-								this.IgnoreWhiteSpaces)).ToDictionary(group => group.Key, group => group.First()),
-						targetRecord.Element.Attributes().ToLookup(
-							recordAttribute => MiscUtils.AdjustCaption(
-								recordAttribute.Name, 
-								this.IgnoreNameCase,
-								this.IgnoreWhiteSpaces),
-							recordAttribute => MiscUtils.AdjustCaption(
-								recordAttribute.Value, 
-								this.IgnoreValueCase,
-								this.IgnoreWhiteSpaces)).ToDictionary(group => group.Key, group => group.First()));
+						this.GetAdjustedAttributes(originRecord),
+						this.GetAdjustedAttributes(targetRecord));
 			}
 			return subresult;
 		}
@@ -191,26 +173,27 @@ namespace Utilities
 				KeyedXmlRecord originRecord = xmlDifferences[parentXmlPath].Item1.First();
 				KeyedXmlRecord targetRecord = xmlDifferences[parentXmlPath].Item2.First();
 				diffComparer = new CollectionComparer<XName, string>(
-						originRecord.Element.Attributes().ToLookup(
-							recordAttribute => MiscUtils.AdjustCaption(
-								recordAttribute.Name, 
-								this.IgnoreNameCase,
-								this.IgnoreWhiteSpaces),
-							recordAttribute => MiscUtils.AdjustCaption(
-								recordAttribute.Value, 
-								this.IgnoreValueCase,
-								this.IgnoreWhiteSpaces)).ToDictionary(group => group.Key, group => group.First()),
-						targetRecord.Element.Attributes().ToLookup(
-							recordAttribute => MiscUtils.AdjustCaption(
-								recordAttribute.Name, 
-								this.IgnoreNameCase,
-								this.IgnoreWhiteSpaces),
-							recordAttribute => MiscUtils.AdjustCaption(
-								recordAttribute.Value, 
-								this.IgnoreValueCase,
-								this.IgnoreWhiteSpaces)).ToDictionary(group => group.Key, group => group.First()));
+						this.GetAdjustedAttributes(originRecord),
+						this.GetAdjustedAttributes(targetRecord));
 			}
 			return subresult;
+		}
+
+		/// <summary>
+		/// The record's attributes by adjusted name, with adjusted values. Two attributes that become
+		/// the same name after case or white-space adjustment count once, with the first one's value.
+		/// </summary>
+		private Dictionary<XName, string> GetAdjustedAttributes(KeyedXmlRecord record)
+		{
+			return record.Element.Attributes().ToLookup(
+				recordAttribute => MiscUtils.AdjustCaption(
+					recordAttribute.Name, 
+					this.IgnoreNameCase,
+					this.IgnoreWhiteSpaces),
+				recordAttribute => MiscUtils.AdjustCaption(
+					recordAttribute.Value, 
+					this.IgnoreValueCase,
+					this.IgnoreWhiteSpaces)).ToDictionary(group => group.Key, group => group.First());
 		}
 
 		/// <param name="links"></param>
